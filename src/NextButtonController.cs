@@ -9,14 +9,14 @@ public class NextButtonController : MonoBehaviour {
 			Application.LoadLevel(Application.loadedLevel + 1);
 		};
 		gameController.OnGameClear += delegate {
-			if(PlayerPrefs.GetInt("Pass Level") <= Application.loadedLevel || Application.loadedLevel > Application.levelCount - 1) {
+			if(PlayerPrefs.GetInt("Pass Level") <= Application.loadedLevel || Application.loadedLevel >= Application.levelCount - 1) {
 				GetComponent<SpriteRenderer>().enabled = false;
 				GetComponent<UIButton>().enabled = false;
 				GetComponent<Collider2D>().enabled = false;
 			} 
 		};
 		gameController.OnGameOver += delegate {
-			if(PlayerPrefs.GetInt("Pass Level") <= Application.loadedLevel || Application.loadedLevel > Application.levelCount - 1) {
+			if(PlayerPrefs.GetInt("Pass Level") <= Application.loadedLevel || Application.loadedLevel >= Application.levelCount - 1) {
 				GetComponent<SpriteRenderer>().enabled = false;
 				GetComponent<UIButton>().enabled = false;
 				GetComponent<Collider2D>().enabled = false;
