@@ -124,11 +124,11 @@ public class LevelTests {
 		monkey.position = new Vector3(-2, 3, 0);
 		Game.Do("wait 1");
 		Assert.Equal(x, camera.position.x);
-		monkey.position = new Vector3(23.5f, 0.3f, 0);
+		monkey.position = new Vector3(27.5f, 0.3f, 0);
 		Game.Do("wait 1");
 		x = camera.position.x;
-		Assert.True(x > 24);
-		monkey.position = new Vector3(25, 0.3f, 0);
+		Assert.True(x > 28);
+		monkey.position = new Vector3(29.5f, 0.3f, 0);
 		Game.Do("wait 1");
 		Assert.Equal(x, camera.position.x);
 	}

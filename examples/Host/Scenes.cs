@@ -135,7 +135,7 @@ public static class Scenes {
 	}
 
 	// Woods with their top at y 0 from x -6 to 32, a gap from 6 to 8; bananas along the way, the
-	// guide at 26 and the camera's destination at 24, where it stops.
+	// guide at 26 and the camera's destination beyond it at 28.
 	static void Level(int n, GameObject[] scenery) {
 		GameObject control = Make("GameController", null, 0, 0);
 		control.tag = "GameController";
@@ -174,7 +174,7 @@ public static class Scenes {
 		guide.layer = GuideLayer;
 		Trigger(guide, 0.5f, 2);
 		monkeyController.whatIsGuide = guide;
-		Make("DestinationChecker", Make("Destination", null, 24, 0).transform, 0, 0);
+		Make("DestinationChecker", Make("Destination", null, 28, 0).transform, 0, 0);
 
 		GameObject camera = Camera("Main Camera", "MainCamera", 0, 1);
 		camera.AddComponent<CameraController>();
