@@ -69,10 +69,7 @@ public static class Engine {
 		}
 		foreach (MonoBehaviour b in behaviours) if (Runs(b) && b.started) Call(b, "Update");
 		Input.EndFrame();
-		foreach (Object o in toDestroy.ToList()) {
-			if (o is GameObject g) DestroyNow(g);
-			else if (o is Component c && c) { c.gameObject.components.Remove(c); c.destroyed = true; }
-		}
+		foreach (GameObject g in toDestroy.OfType<GameObject>().ToList()) DestroyNow(g);
 		toDestroy.Clear();
 		if (pendingLoad >= 0) { int index = pendingLoad; pendingLoad = -1; Load(index); }
 	}
@@ -123,7 +120,7 @@ public static class Engine {
 		if (!methods.TryGetValue((b.GetType(), message), out MethodInfo method))
 			methods[(b.GetType(), message)] = method = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		try {
-			method?.Invoke(b, method.GetParameters().Length == 0 ? null : arguments);
+			method?.Invoke(b, arguments);
 		} catch (TargetInvocationException e) {
 			Console.Error.WriteLine(e.InnerException);
 		}

@@ -26,7 +26,7 @@ public class Object {
 		return Engine.Active().SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
 	}
 	public static void DontDestroyOnLoad(Object target) {
-		Transform t = ((target as Component) ?? ((GameObject)target).transform).transform;
+		Transform t = target is Component c ? c.transform : ((GameObject)target).transform;
 		while (t.parent != null) t = t.parent;
 		t.gameObject.kept = true;
 	}
