@@ -13,8 +13,10 @@ public class Collider2D : Behaviour {
 	public bool isTrigger;
 	public Rigidbody2D attachedRigidbody {
 		get {
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.GetComponent<Rigidbody2D>() != null) return t.gameObject.GetComponent<Rigidbody2D>();
+			for (Transform t = transform; t != null; t = t.parent) {
+				Rigidbody2D body = t.gameObject.GetComponent<Rigidbody2D>();
+				if (body != null) return body;
+			}
 			return null;
 		}
 	}
