@@ -13,6 +13,5 @@ public class PlayerData : MonoBehaviour {
 			}
 			PlayerPrefs.Save();
 		}
-		PlayerPrefs.SetInt("Pass Level", 20);
 	}
 }

@@ -26,6 +26,7 @@ public class MenuTests {
 	[Fact]
 	public void PickerOpensAtTheSavedScrollAndALevelClickLoadsItAndSavesTheScroll() {
 		PlayerPrefs.SetFloat("LevelsPosition", 1);
+		PlayerPrefs.SetInt("Pass Level", 2);
 		Game.Do("click 400 280", "wait 1");
 		Assert.Equal(1, Levels.position.y);
 		Game.Do("click 400 312", "wait 1");
@@ -80,13 +81,15 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void FirstRunStoresZeroRecordsOnceAndPassLevelIs20() {
+	public void FirstRunStoresZeroRecordsAndOnlyLevel1OpenOnceAndLaterStartsKeepProgress() {
 		Assert.Equal(1, PlayerPrefs.GetInt("First run"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Level20/MeterCount", -1));
-		Assert.Equal(20, PlayerPrefs.GetInt("Pass Level"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Pass Level"));
 		PlayerPrefs.SetInt("Level3/BananaCount", 7);
+		PlayerPrefs.SetInt("Pass Level", 4);
 		Scenes.Boot();
 		Assert.Equal(7, PlayerPrefs.GetInt("Level3/BananaCount"));
+		Assert.Equal(4, PlayerPrefs.GetInt("Pass Level"));
 	}
 
 	[Fact]
