@@ -7,7 +7,7 @@ public class WoodRotator : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		currentRotate = transform.rotation.z;
+		currentRotate = transform.eulerAngles.z;
 		
 		minRotate = currentRotate + minRotate;
 		maxRotate = currentRotate + maxRotate;

@@ -246,6 +246,11 @@ public class LevelTests {
 		Game.Do("wait 10");
 		Assert.NotEqual(angle, rotator.eulerAngles.z);
 		Assert.InRange(rotator.eulerAngles.z, -20, 20);
+		Application.LoadLevel(1);
+		Game.Do("wait 1");
+		GameObject.Find("Wood2").transform.eulerAngles = new Vector3(0, 0, 30);
+		Game.Do("wait 10");
+		Assert.InRange(GameObject.Find("Wood2").transform.eulerAngles.z, 10, 50);
 	}
 
 	[Fact]
