@@ -58,14 +58,14 @@ public class UIButton : UI {
 		}
 		if(isScrollable) {
 			scrollScript.PressUp(hit);
-			gameObject.transform.localScale = new Vector3(1, 1, 1);
+			gameObject.transform.localScale = normalScale;
 		}
 		if(pressAble && hit) {
 			if(hit.collider.gameObject == gameObject) {
 				if(OnClick != null) {
 					OnClick();
 				}
-				gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+				gameObject.transform.localScale = normalScale;
 			}
 		}
 	}
