@@ -18,7 +18,7 @@ public class SkyController : MonoBehaviour {
 		camera = GameObject.FindWithTag("MainCamera").GetComponent<Camera>();
 		osize = camera.orthographicSize;
 		
-		if(GameObject.FindWithTag("GameController").GetComponent<GameController>() != null) {
+		if(GameObject.FindWithTag("GameController") != null && GameObject.FindWithTag("GameController").GetComponent<GameController>() != null) {
 			GameObject.FindWithTag("GameController").GetComponent<GameController>().OnPlayingUpdate += new GameController.UpdateHandler(PlayingUpdate);
 		} else {
 			useUpdate = true;
