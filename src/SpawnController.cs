@@ -49,8 +49,8 @@ public class SpawnController : MonoBehaviour {
 				int spawnIndex = Random.Range(0, spawnNum);
 				Transform spawnPoint = spawnPoints[spawnIndex];
 	
-				int péhillIndex = Random.Range(0, Clouds.Length);
-				GameObject clound = Clouds[péhillIndex];
+				int cloudIndex = Random.Range(0, Clouds.Length);
+				GameObject clound = Clouds[cloudIndex];
 				GameObject newClound = Instantiate(clound, spawnPoint.position, spawnPoint.rotation) as GameObject;
 				newClound.name = clound.name;
 				newClound.transform.parent = lastClound.transform.parent;
@@ -162,9 +162,9 @@ public class SpawnController : MonoBehaviour {
 		ArrayList temp = new ArrayList();
 		foreach(GameObject wood in genedWoods) {
 			Transform endPoint = wood.transform.Find("end");
-			float startX = endPoint.position.x;
+			float endX = endPoint.position.x;
 			float leftX = cam.ViewportToWorldPoint(new Vector3(0, 0)).x;
-			if(startX < leftX) {
+			if(endX < leftX) {
 				Destroy(wood);
 			} else {
 				temp.Add(wood);
@@ -175,9 +175,9 @@ public class SpawnController : MonoBehaviour {
 		temp = new ArrayList();
 		foreach(GameObject ivy in genedIvys) {
 			Transform endPoint = ivy.transform.Find("end");
-			float startX = endPoint.position.x;
+			float endX = endPoint.position.x;
 			float leftX = cam.ViewportToWorldPoint(new Vector3(0, 0)).x;
-			if(startX < leftX) {
+			if(endX < leftX) {
 				Destroy(ivy);
 			} else {
 				temp.Add(ivy);
@@ -200,10 +200,10 @@ public class SpawnController : MonoBehaviour {
 		
 		temp = new ArrayList();
 		foreach(GameObject clound in genedClounds) {
-			Transform startPoint = clound.transform.Find("end");
-			float startX = startPoint.position.x;
+			Transform endPoint = clound.transform.Find("end");
+			float endX = endPoint.position.x;
 			float leftX = cam.ViewportToWorldPoint(new Vector3(0, 0)).x;
-			if(startX < leftX) {
+			if(endX < leftX) {
 				Destroy(clound);
 			} else {
 				temp.Add(clound);
