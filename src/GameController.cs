@@ -170,13 +170,13 @@ public class GameController : MonoBehaviour {
 
         if (Input.GetKeyDown(KeyCode.C))                                // CAPTURE
         {
-            // Screenshots are numbered by the static ccc, which keeps counting across scene
-            // reloads: 0.png, 1.png and so on.
-            Application.CaptureScreenshot(ccc.ToString() + ".png");
-            ccc++;
+            // Screenshots are numbered by the static screenshotCount, which keeps counting across
+            // scene reloads: 0.png, 1.png and so on.
+            Application.CaptureScreenshot(screenshotCount.ToString() + ".png");
+            screenshotCount++;
         }
     }
-    private static int ccc = 0;
+    private static int screenshotCount = 0;
 	
 	void FixedUpdate()
 	{
@@ -279,7 +279,7 @@ public class GameController : MonoBehaviour {
 	public void RestartLevel()
     {
         // Reloading the current scene index rebuilds every scene object, including this controller
-        // and its states. PlayerPrefs and the static ccc are kept.
+        // and its states. PlayerPrefs and the static screenshotCount are kept.
         Application.LoadLevel(Application.loadedLevel);
     }
 }
