@@ -1,5 +1,5 @@
 /*
- * Jobs 6-19 in the example's level scenes, and the rules they rest on: rank thresholds, best-class
+ * Play in the example's level scenes, and the rules it rests on: rank thresholds, best-class
  * keeping, the one extra jump in the air and the Next button. The card's Restart, Exit and Next
  * buttons are at (240, 80), (400, 80) and (560, 80); the level holds six bananas.
  */

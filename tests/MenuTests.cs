@@ -1,6 +1,6 @@
 /*
- * Jobs 1-5 and 20 in the example's MainScreen: the menu, the credits card, the level picker and its
- * buttons, first-run progress and the Admob object. The menu camera shows 10 x 6 units at 80 px a unit.
+ * The example's MainScreen: the menu, the credits card, the level picker and its buttons,
+ * first-run progress and the Admob object. The menu camera shows 10 x 6 units at 80 px a unit.
  */
 using UnityEngine;
 using Xunit;
